@@ -10,6 +10,7 @@ public class banner : MonoBehaviour
     void Start()
     {
         load.SetActive(false);
+        RequestBanner();
     }
 
     // Update is called once per frame

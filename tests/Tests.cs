@@ -47,6 +47,19 @@ public class Tests
     }
 
     [Fact]
+    public void MenuShowsTheBannerAndPlayLoadsMain()
+    {
+        Open("Menu");
+        var menu = Object.FindObjectOfType<banner>();
+        Assert.Contains("banner shown: YOUR_BANNER_AD_UNIT_ID, 320x50, Bottom", console.ToString());
+        Assert.False(menu.load.activeSelf);
+        menu.aqleveli();
+        Assert.True(menu.load.activeSelf);
+        Engine.Step();
+        Assert.Equal("Main", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
     public void MainPreparesSixRowsAndHidesTheLoadingUI()
     {
         var game = Open("Main");
@@ -123,5 +136,18 @@ public class Tests
         Tap();
         Assert.Equal(GameState.GameOver, next.GameState);
         Assert.Equal(2, PlayerPrefs.GetInt("reklamSayaci"));
+    }
+
+    [Fact]
+    public void EveryThirdGameOverShowsTheInterstitial()
+    {
+        LoseGame();
+        LoseGame();
+        Assert.Equal(0, PlayerPrefs.GetInt("block"));
+        Assert.DoesNotContain("interstitial", console.ToString());
+        LoseGame();
+        Assert.Equal(0, PlayerPrefs.GetInt("reklamSayaci"));
+        Assert.Equal(0, PlayerPrefs.GetInt("block"));
+        Assert.Equal(2, console.ToString().Split("interstitial shown: YOUR_INTERSTITIAL_AD_UNIT_ID").Length);
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
 using SgLib;
 using Xunit;
@@ -149,5 +150,24 @@ public class Tests
         Assert.Equal(0, PlayerPrefs.GetInt("reklamSayaci"));
         Assert.Equal(0, PlayerPrefs.GetInt("block"));
         Assert.Equal(2, console.ToString().Split("interstitial shown: YOUR_INTERSTITIAL_AD_UNIT_ID").Length);
+    }
+
+    [Fact]
+    public void NoAdsIsBoughtOnlyWhenTheStorePaysAndThenStopsTheInterstitial()
+    {
+        Open("Menu");
+        IAPManager.Instance.BuyNoAds();
+        Assert.Contains("OnPurchaseFailed: FAIL. Product: 'noads'", console.ToString());
+        Assert.Equal(0, PlayerPrefs.GetInt("adblock"));
+
+        UnityPurchasing.storePays = true;
+        IAPManager.Instance.BuyNoAds();
+        UnityPurchasing.storePays = false;
+        Assert.Equal(1, PlayerPrefs.GetInt("adblock"));
+        LoseGame();
+        LoseGame();
+        LoseGame();
+        Assert.Equal(1, PlayerPrefs.GetInt("block"));
+        Assert.DoesNotContain("interstitial", console.ToString());
     }
 }

@@ -5,6 +5,7 @@ using UnityEngine.SceneManagement;
 public class Ads : MonoBehaviour
 {
     InterstitialAd interstitial;
+    InterstitialAd shown;
 
     void Start()
     {
@@ -42,6 +43,7 @@ public class Ads : MonoBehaviour
             if (interstitial.IsLoaded())
             {
                 interstitial.Show();
+                shown = interstitial;
                 interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
 
                 AdRequest request = new AdRequest.Builder().Build();
@@ -55,6 +57,12 @@ public class Ads : MonoBehaviour
 
     public void showads()
     {
+    }
+
+    void OnDestroy()
+    {
+        shown?.Destroy();
+        interstitial?.Destroy();
     }
 
 

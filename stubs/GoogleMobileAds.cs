@@ -26,6 +26,7 @@ public class InterstitialAd
     public void LoadAd(AdRequest request) => loaded = true;
     public bool IsLoaded() => loaded;
     public void Show() => Console.WriteLine("interstitial shown: " + adUnitId);
+    public void Destroy() => loaded = false;
 }
 
 public record AdSize(int width, int height)

@@ -88,7 +88,10 @@ namespace UnityEngine
             foreach (var child in o.transform.children.ToList())
                 Destroy(child.gameObject);
             foreach (var b in o.components.OfType<MonoBehaviour>())
+            {
                 b.Send("OnDisable");
+                b.Send("OnDestroy");
+            }
         }
 
         public static T FindObjectOfType<T>() where T : Object => Engine.scene.SelectMany(o => o.components).OfType<T>().FirstOrDefault();

@@ -169,7 +169,6 @@ public class GameManager : MonoBehaviour
 
         int oyun = PlayerPrefs.GetInt("reklamSayaci");
 
-        oyun = PlayerPrefs.GetInt("reklamSayaci");
         oyun += 1;
 
         PlayerPrefs.SetInt("reklamSayaci", oyun);
